@@ -146,7 +146,8 @@ namespace Game.UI
                     _gameEndResultScreenView.Setup(RaceManager.Instance.UserResult);
 
                     // Coin updates on the HUD are stopped before ModifyCoins is called, likely so
-                    // the result tweens can show the income; the shown code never restarts them.
+                    // the result tweens can show the income; the results view restarts them when
+                    // its income count ends.
                     MenuHUDScreenController.ScreenController.StopUpdatingCoins();
 
                     if (RaceManager.Instance.UserResult.Won)

@@ -1,0 +1,9 @@
+// Platform library replacement.
+namespace LabCavePlatform.UI
+{
+    public enum Layer
+    {
+        Screen,
+        HUD
+    }
+}
