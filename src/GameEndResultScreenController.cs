@@ -250,8 +250,8 @@ namespace Game.UI
         }
 
         /// <summary>
-        /// This is the rewarded-video callback. Unlike the fuel retry, it does not stop the motor
-        /// or points loop audio, and it does not check the flags again.
+        /// This is the rewarded-video callback. Like the fuel retry, it stops the motor and points
+        /// loop audio; unlike it, it does not check the flags again.
         /// </summary>
         public void RewardedRetryRace()
         {
@@ -260,6 +260,9 @@ namespace Game.UI
             {
                 TweenManager.Instance.StopAll();
             }
+
+            AudioManager.Instance.StopAudio(Sounds.AudioLoopMotor);
+            AudioManager.Instance.StopAudio(Sounds.AudioResultPointsLoop);
 
             _gameEndResultScreenView.StartExitTweens(OnExitTweensFinished);
             _retryRequested = true;
