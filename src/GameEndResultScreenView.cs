@@ -41,10 +41,9 @@ namespace Game.UI
         public void StartTweens(bool countIncome)
         {
             Alpha = 1f;
-            _shownIncome = _income;
+            _shownIncome = countIncome ? 0 : _income;
             if (countIncome)
             {
-                _shownIncome = 0;
                 AudioManager.Instance.PlayAudio(Sounds.AudioResultPointsLoop, true, 1f, 0f);
                 TweenManager.Instance.Add(IncomeCountTime, progress => _shownIncome = (int)(_income * progress), () =>
                 {
