@@ -13,6 +13,7 @@ namespace Game.UI
         private GameEndResultScreenView _gameEndResultScreenView;
         private bool _exitRequested;
         private bool _retryRequested;
+        private bool _upgradeRequested;
         #endregion
 
         #region Screen Data Properties
@@ -99,6 +100,7 @@ namespace Game.UI
             // stale values from the last exit would otherwise block every button.
             _exitRequested = false;
             _retryRequested = false;
+            _upgradeRequested = false;
 
             MenuBackground3DScreenController.ScreenController.ShowCarNamePanel(false, true);
             MenuBackground3DScreenController.ScreenController.RemoveCarVersus();
@@ -191,24 +193,23 @@ namespace Game.UI
 
         private void OnButtonUpgradeClick(IControlInput controlInput, PointerEventData eventData)
         {
-            if (!ScreenManager.Instance.IsInTransitionOrLoadingState() && !_exitRequested && !_retryRequested)
+            if (!ScreenManager.Instance.IsInTransitionOrLoadingState() && !_exitRequested && !_retryRequested && !_upgradeRequested)
             {
                 if (TweenManager.Instance.HasTweensActive)
                 {
                     TweenManager.Instance.StopAll();
                 }
 
-                // Upgrade sets no flag, so OnExitTweensFinished falls through to the upgrade
-                // screen. Until that happens, the guard still accepts further button clicks.
                 MenuBackground3DScreenController.ScreenController.ShowBackGround2D(false, true, 0.5f);
 
                 _gameEndResultScreenView.StartExitTweens(OnExitTweensFinished);
+                _upgradeRequested = true;
             }
         }
 
         private void OnButtonRetryFuelClick(IControlInput controlInput, PointerEventData eventData)
         {
-            if (!ScreenManager.Instance.IsInTransitionOrLoadingState() && !_exitRequested && !_retryRequested)
+            if (!ScreenManager.Instance.IsInTransitionOrLoadingState() && !_exitRequested && !_retryRequested && !_upgradeRequested)
             {
                 // Fuel is charged up front through a negative delta. If TryModifyFuel refuses, for
                 // example when the player has too little fuel, nothing is stopped and the buy-fuel
@@ -240,7 +241,7 @@ namespace Game.UI
 
         private void OnButtonRetryVideoClick(IControlInput controlInput, PointerEventData eventData)
         {
-            if (!ScreenManager.Instance.IsInTransitionOrLoadingState() && !_exitRequested && !_retryRequested)
+            if (!ScreenManager.Instance.IsInTransitionOrLoadingState() && !_exitRequested && !_retryRequested && !_upgradeRequested)
             {
                 // The callback, RewardedRetryRace, fires later from the ads system. The guard here
                 // does not set a flag, so repeated taps before the callback arrives can each reach
@@ -270,7 +271,7 @@ namespace Game.UI
 
         private void OnButtonOKClick(IControlInput controlInput, PointerEventData eventData)
         {
-            if (!ScreenManager.Instance.IsInTransitionOrLoadingState() && !_exitRequested && !_retryRequested)
+            if (!ScreenManager.Instance.IsInTransitionOrLoadingState() && !_exitRequested && !_retryRequested && !_upgradeRequested)
             {
                 if (TweenManager.Instance.HasTweensActive)
                 {
@@ -289,8 +290,8 @@ namespace Game.UI
 
         private void OnExitTweensFinished()
         {
-            // Runs once the exit tweens end. Exit is checked first, then retry; the flags are
-            // never both set, because every button requires both to be clear before it acts.
+            // Runs once the exit tweens end. Exit is checked first, then retry; no two flags are
+            // ever set, because every button requires all to be clear before it acts.
             if (_exitRequested)
             {
                 MenuMainScreenController exitScreen = ScreenManager.Instance.LoadAsyncOrGetScreen<MenuMainScreenController>();
