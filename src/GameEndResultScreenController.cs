@@ -147,7 +147,7 @@ namespace Game.UI
                     UserManager.Instance.RaceCounter++;
                     _gameEndResultScreenView.Setup(RaceManager.Instance.UserResult);
 
-                    // Coin updates on the HUD are stopped before ModifyCoins is called, likely so
+                    // Coin updates on the HUD are stopped before ModifyCoins is called, so
                     // the result tweens can show the income; the results view restarts them when
                     // its income count ends.
                     MenuHUDScreenController.ScreenController.StopUpdatingCoins();
